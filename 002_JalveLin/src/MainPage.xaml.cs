@@ -33,7 +33,8 @@ namespace JalveLin
             else if (e.Url.StartsWith("http://"))
             {
                 // Ensure any http URLs switch to https
-                webView.Source = e.Url.Replace("http://", "https://");
+                e.Cancel = true;
+                webView.Source = "https://" + e.Url.Substring("http://".Length);
                 System.Console.WriteLine("Resource was on HTTP, upgraded to https " + e.Url + "");
             }
         }

@@ -70,9 +70,11 @@ namespace JalveLin.Tests
         [Fact]
         public void HttpLinkLoadsItsHttpsAddress()
         {
-            Navigating("http://example.org/x");
+            var http = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource(), "http://example.org/go?next=http://example.org/x");
+            web.SendNavigating(http);
 
-            Assert.Equal("https://example.org/x", Assert.IsType<UrlWebViewSource>(webView.Source).Url);
+            Assert.True(http.Cancel);
+            Assert.Equal("https://example.org/go?next=http://example.org/x", Assert.IsType<UrlWebViewSource>(webView.Source).Url);
         }
 
         [Fact]
