@@ -29,8 +29,12 @@ namespace JalveLin.Tests
             loading = page.FindByName<VisualElement>("loading");
         }
 
-        void Navigating(string url) =>
-            web.SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = url }, url));
+        WebNavigatingEventArgs Navigating(string url)
+        {
+            var args = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = url }, url);
+            web.SendNavigating(args);
+            return args;
+        }
 
         void Navigated(string url) =>
             web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = url }, url, WebNavigationResult.Success));
@@ -70,8 +74,7 @@ namespace JalveLin.Tests
         [Fact]
         public void HttpLinkLoadsItsHttpsAddress()
         {
-            var http = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource(), "http://example.org/go?next=http://example.org/x");
-            web.SendNavigating(http);
+            var http = Navigating("http://example.org/go?next=http://example.org/x");
 
             Assert.True(http.Cancel);
             Assert.Equal("https://example.org/go?next=http://example.org/x", Assert.IsType<UrlWebViewSource>(webView.Source).Url);
